@@ -5,4 +5,9 @@ build/PortableLauncher.exe: src/PortableLauncher.cs
 test: build/PortableLauncher.exe
 	sh tests/launcher_test.sh
 
-.PHONY: test
+# Lays out build/ as an unpacked package with the stand-ins of stubs/, then starts the launcher.
+run: build/PortableLauncher.exe
+	cp -R stubs/runtime stubs/app build/
+	mono build/PortableLauncher.exe $(ARGS)
+
+.PHONY: test run
